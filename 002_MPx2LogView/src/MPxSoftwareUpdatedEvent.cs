@@ -1,0 +1,43 @@
+using System;
+
+namespace MPx2LogView
+{
+    /// <summary>
+    /// Log event indicating user updated MPX software.
+    /// It does not contain any version id, but allow the computer
+    /// log program to indicate the date+time at which new software was installed
+    /// </summary>
+    sealed class MPxSoftwareUpdatedEvent : MPxEvent
+    {
+        public MPxSoftwareUpdatedEvent(byte[] data, int numBytes) :
+            base(data, "Software Updated")
+        {
+            // no extra data
+            try
+            { }
+            catch (Exception)
+            { }
+        }
+
+        public string GetLogText()
+        {
+            string res = "";
+            res += "Software Updated";
+            return res;
+        }
+
+
+        /// <summary>
+        /// Sub-number 0 for every instance, because this event type has no variants.
+        /// </summary>
+        protected override UInt16 GetEventSubNumber()
+        {
+            return 0;
+        }
+
+        protected override string[] GetEventDataLines()
+        {
+            return new[] { GetLogText() };
+        }
+    }
+}
