@@ -234,7 +234,6 @@ namespace Ctr4Lv
 			// 
 			// uxOKBtn
 			// 
-			this.uxOKBtn.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.uxOKBtn.Location = new System.Drawing.Point(178, 160);
 			this.uxOKBtn.Name = "uxOKBtn";
 			this.uxOKBtn.Size = new System.Drawing.Size(75, 23);
@@ -363,8 +362,7 @@ namespace Ctr4Lv
 		
 		private void uxOKBtn_Click(object sender, System.EventArgs e)
 		{
-			// The button's DialogResult is OK, so resetting it to None is what keeps the dialog
-			// open on invalid input.
+			// The dialog closes with OK only once the input is valid; invalid input keeps it open.
 			if(this.uxMaxTempNumeric.Value <= this.uxMinTempNumeric.Value) {
 				this.errorProvider.SetError(this.uxMaxTempNumeric, "The maximum temperature must be larger than the minimum");	
 				this.DialogResult = DialogResult.None;
@@ -378,6 +376,7 @@ namespace Ctr4Lv
 					return;	
 				}
 			}	
+			this.DialogResult = DialogResult.OK;
 		}
 		
 		private void uxCancelBtn_Click(object sender, System.EventArgs e)

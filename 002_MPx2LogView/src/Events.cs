@@ -2,8 +2,6 @@ using System;
 using System.Text;
 using System.Globalization;
 
-using Common;
-
 namespace MPx2LogView
 {
     internal sealed class MPxTimeStampEvent : MPxEvent

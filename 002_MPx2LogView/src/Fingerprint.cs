@@ -7,16 +7,31 @@ namespace MPx2LogView
     public enum FingerprintType
     {
         None = 0,
+        Notdefined = None,
         SHA1 = 1,
     }
 
     /** Fingerprint status */
+    /// <summary>
+    /// Result of checking a log's fingerprint. NOK and OK are what the header parser sets.
+    /// </summary>
     public enum FingerprintStatus
     {
         Passed = 0,
         Failed,
         Mismatch,
-        Exception
+        Exception,
+        NOK,
+        OK
+    }
+
+    /// <summary>
+    /// These values are fixed codes, not sequential values.
+    /// </summary>
+    public enum HardwareIdType : int
+    {
+        Synergy = 48,
+        CM4000 = 24
     }
 
     /// <summary>

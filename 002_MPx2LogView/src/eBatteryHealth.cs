@@ -14,5 +14,6 @@ namespace MPx2LogView
         eBatteryHealthOverheat = 5,
         eBatteryHealthCold = 6,
         eBatteryBelowLimit = 7,
+        eBatteryHealthNotValid = 8,
     }
 }

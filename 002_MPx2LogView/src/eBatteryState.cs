@@ -12,5 +12,6 @@ namespace MPx2LogView
         eBatteryNotMounted,
         eBatteryStateNotKnown,
         eBatteryDischarging,
+        eBatteryStateNotValid,
     }
 }
