@@ -11,7 +11,7 @@ namespace Tests
 
         readonly ILogFileConverter m_converter = new LogFileConverter();
 
-        static byte[][] Records()
+        internal static byte[][] Records()
         {
             return new[]
             {
