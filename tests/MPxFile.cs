@@ -1,14 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 
 namespace Tests
 {
     /// <summary>
-    /// Writes MPx event-log files: the 256-byte generic header, the extended header of log type
-    /// 0x19, then the records.
+    /// Writes MPx event-log files (the 256-byte generic header, the extended header of log type
+    /// 0x19, then the records) and SG+ genset logs.
     /// </summary>
     static class MPxFile
     {
@@ -46,27 +47,12 @@ namespace Tests
         /// </summary>
         public static string Write(string folder, string name, string containerId, int fingerprint, params byte[][] records)
         {
-            var body = new List<byte>();
-            foreach (byte[] record in records) body.AddRange(record);
-
-            var header = new byte[256];
-            Ascii(header, 0, containerId, 11);
-            header[11] = 24; header[12] = 3; header[13] = 5; header[14] = 12; header[15] = 0;
-            header[16] = 24; header[17] = 3; header[18] = 1; header[19] = 8; header[20] = 30;
-            Ascii(header, 21, new string(' ', 74), 74);
-            Array.Copy(new byte[] { 0x12, 0x03, 0x15, 0x00, 0x00, 0x00, 0x00 }, 0, header, 95, 7);
-            Ascii(header, 102, "RETRIEVER-7", 24);
-            header[126] = header[127] = header[128] = 5;
-            header[130] = 0x19;
-            // special header at 131: serial, unit id, controller id, power module id, fingerprint
-            Ascii(header, 131, "SN00000042", 10);
-            Ascii(header, 141, "UNIT-0000001", 12);
-            Ascii(header, 153, "CTRL00001", 9);
-            Ascii(header, 162, "PM0000001", 9);
+            byte[] body = Concat(records);
+            byte[] header = GenericHeader(containerId, 0x19);
             if (fingerprint != 0)
             {
                 header[131 + 93] = 1;
-                byte[] hash = new SHA1Managed().ComputeHash(body.ToArray());
+                byte[] hash = new SHA1Managed().ComputeHash(body);
                 if (fingerprint == 2) hash[0] ^= 0xFF;
                 Array.Copy(hash, 0, header, 131 + 97, 20);
             }
@@ -79,13 +65,57 @@ namespace Tests
             Ascii(extended, 43, "PMDIDA000000000002", 18);
             extended[113] = 24;
 
-            string path = Path.Combine(folder, name);
-            using (var file = new FileStream(path, FileMode.Create))
-            {
-                file.Write(header, 0, header.Length);
-                file.Write(extended, 0, extended.Length);
-                file.Write(body.ToArray(), 0, body.Count);
-            }
+            return WriteFile(Path.Combine(folder, name), header, extended, body);
+        }
+
+        /// <summary>
+        /// An SG+ genset log: the generic header, then records of a length byte N and N bytes.
+        /// </summary>
+        public static string WriteSGPlus(string folder, string name, string containerId, params byte[][] records)
+        {
+            return WriteFile(Path.Combine(folder, name), GenericHeader(containerId, 0), Concat(records));
+        }
+
+        /// <summary>
+        /// One SG+ record: its length byte, the seconds since 2000 (little-endian), the event number
+        /// (big-endian), the source, then the data from byte 7 on.
+        /// </summary>
+        public static byte[] SGPlusRecord(DateTime time, int eventNo, int source, params byte[] data)
+        {
+            var record = new List<byte> { (byte)(7 + data.Length) };
+            record.AddRange(BitConverter.GetBytes((uint)(time - Epoch).TotalSeconds));
+            record.AddRange(new[] { (byte)(eventNo >> 8), (byte)eventNo, (byte)source });
+            record.AddRange(data);
+            return record.ToArray();
+        }
+
+        static byte[] GenericHeader(string containerId, byte logType)
+        {
+            var header = new byte[256];
+            Ascii(header, 0, containerId, 11);
+            header[11] = 24; header[12] = 3; header[13] = 5; header[14] = 12; header[15] = 0;
+            header[16] = 24; header[17] = 3; header[18] = 1; header[19] = 8; header[20] = 30;
+            Ascii(header, 21, new string(' ', 74), 74);
+            Array.Copy(new byte[] { 0x12, 0x03, 0x15, 0x00, 0x00, 0x00, 0x00 }, 0, header, 95, 7);
+            Ascii(header, 102, "RETRIEVER-7", 24);
+            header[126] = header[127] = header[128] = 5;
+            header[130] = logType;
+            // special header at 131: serial, unit id, controller id, power module id
+            Ascii(header, 131, "SN00000042", 10);
+            Ascii(header, 141, "UNIT-0000001", 12);
+            Ascii(header, 153, "CTRL00001", 9);
+            Ascii(header, 162, "PM0000001", 9);
+            return header;
+        }
+
+        static byte[] Concat(byte[][] parts)
+        {
+            return parts.SelectMany(part => part).ToArray();
+        }
+
+        static string WriteFile(string path, params byte[][] parts)
+        {
+            File.WriteAllBytes(path, Concat(parts));
             return path;
         }
 

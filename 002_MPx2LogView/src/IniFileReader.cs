@@ -13,6 +13,8 @@ namespace MPx2LogView
         // Defaults
         public static bool eventlogShowEventNumber = true;
         public static bool eventlogShowEventExtendedInfo = true;
+        public static bool eventlogShowEventSpecialInfo = true;
+        public static bool eventlogShowAllInfo = false;
         public static bool showSpotTemp = false;
         public static bool showDida = false;
         public static bool showTempIn100 = false;
@@ -107,12 +109,15 @@ namespace MPx2LogView
                 ini.eventlogShowDefrostInterval = buffer.ToString() == "1" ? true : false;
 
                 GetPrivateProfileString("Eventlog Display", "Show Event Number", Boolean.FalseString, buffer, 255, m_fileName);
-                // These two use the opposite test: anything but "0", including a missing key,
+                // These use the opposite test: anything but "0", including a missing key,
                 // turns the option on.
                 ini.eventlogShowEventNumber = (buffer.ToString() != "0" ? true : false);
 
                 GetPrivateProfileString("Eventlog Display", "Show Event Extended Info", Boolean.FalseString, buffer, 255, m_fileName);
                 ini.eventlogShowEventExtendedInfo = (buffer.ToString() != "0" ? true : false);
+
+                GetPrivateProfileString("Eventlog Display", "Show Event Special Info", Boolean.FalseString, buffer, 255, m_fileName);
+                ini.eventlogShowEventSpecialInfo = (buffer.ToString() != "0" ? true : false);
 
 
                 GetPrivateProfileString("MPX2LV", "dbgShowRmmStateInEventList", Boolean.FalseString, buffer, 255, m_fileName);
@@ -128,6 +133,9 @@ namespace MPx2LogView
 
                 GetPrivateProfileString("Common", "dbgShowRealExtraInfo", Boolean.FalseString, buffer, 255, m_fileName);
                 ini.eventlogShowRealExtraInfo = buffer.ToString() == "1" ? true : false;
+
+                GetPrivateProfileString("Common", "dbgShowAllInfo", Boolean.FalseString, buffer, 255, m_fileName);
+                ini.eventlogShowAllInfo = buffer.ToString() == "1" ? true : false;
 
                 GetPrivateProfileString("MPX2LV", "dbgShowDebug", Boolean.FalseString, buffer, 255, m_fileName);
                 ini.eventLogShowDebug = buffer.ToString() == "1" ? true : false;

@@ -377,29 +377,38 @@ namespace MPx2LogView
     /// </summary>
     public string ToEventData()
     {
+      string eventSource;
+      if (ini.eventlogShowRealExtraInfo)
+      {
+        // Prints the raw source from the file instead of the mapped short source.
+        eventSource = m_eventSourceInFile.ToString();
+      }
+      else
+      {
+        eventSource = m_eventSource.ToString();
+      }
+      return ToEventData(m_eventDateTime, m_eventNo, eventSource, GetEventDataLines());
+    }
+
+    /// <summary>
+    /// The "Ed" line of an event, for the MPx events and the SG+ genset events alike.
+    /// </summary>
+    internal static string ToEventData(DateTime eventDateTime, ushort eventNo, string eventSource, string[] eventData)
+    {
       StringBuilder sb = new StringBuilder();
 
       sb.Append("Ed");
       sb.Append(",");
-      sb.Append(m_eventDateTime.ToString(Settings.logDateFormat, DateTimeFormatInfo.InvariantInfo));
+      sb.Append(eventDateTime.ToString(Settings.logDateFormat, DateTimeFormatInfo.InvariantInfo));
       sb.Append(",");
-      if (ini.eventlogShowSeconds) sb.Append(m_eventDateTime.ToString(Settings.logTimeFormatSec, DateTimeFormatInfo.InvariantInfo));
-      else sb.Append(m_eventDateTime.ToString(Settings.logTimeFormat, DateTimeFormatInfo.InvariantInfo));
+      if (ini.eventlogShowSeconds) sb.Append(eventDateTime.ToString(Settings.logTimeFormatSec, DateTimeFormatInfo.InvariantInfo));
+      else sb.Append(eventDateTime.ToString(Settings.logTimeFormat, DateTimeFormatInfo.InvariantInfo));
       sb.Append(",");
-      sb.Append(m_eventNo);
+      sb.Append(eventNo);
       sb.Append(",");
-      if (ini.eventlogShowRealExtraInfo)
-      {
-        // Prints the raw source from the file instead of the mapped short source.
-        sb.Append(m_eventSourceInFile.ToString());
-      }
-      else
-      {
-        sb.Append(m_eventSource.ToString());
-      }
+      sb.Append(eventSource);
       sb.Append(",");
 
-      string[] eventData = GetEventDataLines();
       for (int i=0; i<eventData.Length; i++)
       {
         if (i > 0)

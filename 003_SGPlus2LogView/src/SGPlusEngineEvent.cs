@@ -1,3 +1,5 @@
+using MPx2LogView;
+
 namespace SGPlus2LogView
 {
 	/// <summary>

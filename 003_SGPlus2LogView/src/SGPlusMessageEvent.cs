@@ -1,4 +1,5 @@
 using System;
+using MPx2LogView;
 
 namespace SGPlus2LogView
 {

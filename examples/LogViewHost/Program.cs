@@ -14,7 +14,7 @@ namespace LogViewHost
         static int Main(string[] args)
         {
             ICtr ctr = new Ctr();
-            ILogFileConverter[] converters = { new MPx2LogView.LogFileConverter() };
+            ILogFileConverter[] converters = { new MPx2LogView.LogFileConverter(), new SGPlus2LogView.LogFileConverter() };
             try
             {
                 switch (args.Length > 0 ? args[0] : string.Empty)
