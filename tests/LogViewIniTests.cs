@@ -47,6 +47,22 @@ namespace Tests
         }
 
         [Fact]
+        public void RegulationEconomiserAndEnergyColumnsLineUpWithTheirTypeCodes()
+        {
+            // smart temperature record: setpoint 5.0, modulation 50 %, economiser SH 5.5 and OD 50, energy 1234.5 kWh
+            byte[] record = MPxFile.Record(Day.AddHours(10), 29, 6, 0x40, 0, 0, 0x98, 0x01, 0xF4, 150, 0x02, 0x26, 0x13, 0x88, 0, 0, 0x30, 0x39);
+            string[] lines = Convert("[MPX2LV]\ndbgShowRegulationValues=1\ndbgShowPower=1\n", record);
+
+            string names = Lines(lines, "Ts,").Single();
+            Assert.EndsWith(",AMB,SH,OD,ModPct,EhsPct,kWh,FLAGS,STATE", names);
+            Assert.Equal(names.Split(',').Length, Lines(lines, "Tt,").Single().Split(',').Length);
+            Assert.Contains(",5.5,50,50,  ,1234.5,", Lines(lines, "Td,").Single());
+
+            // the next file, without the regulation switch, has no regulation columns
+            Assert.DoesNotContain("ModPct", Lines(Convert("[MPX2LV]\n", record), "Ts,").Single());
+        }
+
+        [Fact]
         public void MinutesDivBy60KeepsOnlyWholeHourSmartTemperatureRows()
         {
             // smart temperature records holding the setpoint alone

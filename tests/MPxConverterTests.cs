@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using MPx2LogView;
 using Xunit;
 
@@ -57,6 +58,28 @@ namespace Tests
             Assert.Contains("Pd,2024/03/05,11:00,11,\"PTI start\"", lines);
             Assert.DoesNotContain("Ei,\"\",\"Extra:\"", lines);
             Assert.DoesNotContain(lines, line => line.StartsWith("Ci,\"Fingerprint"));
+        }
+
+        [Fact]
+        public void EventLinesKeepTheDateTheTypeAndEveryCountedValueOfTheirRecord()
+        {
+            string input = MPxFile.Write(Path, "X0000001.DAT", "ABCU1234567", 0,
+                // a power record in the year 2000
+                MPxFile.Record(new DateTime(2000, 3, 1, 12, 0, 0), 4, 6, MPxFile.Words(1, 1, 2300, 500)),
+                // log type 0x0104 is no power record
+                MPxFile.Record(Day.AddHours(10), 0x0104, 6, MPxFile.Words(1, 1, 2300, 500)),
+                // misch parms: a record holding no descriptor, then an unknown descriptor counting 51 values
+                MPxFile.Record(Day.AddHours(10).AddMinutes(1), 39, 6),
+                MPxFile.Record(Day.AddHours(10).AddMinutes(2), 39, 6, MPxFile.Words(new[] { 5, 51 }.Concat(Enumerable.Range(1, 51)).ToArray())));
+            string output = System.IO.Path.Combine(Path, "out.txt");
+            m_converter.ConvertLogs(input, output, false, 0);
+            string[] lines = System.IO.File.ReadAllLines(output).Where(line => line.StartsWith("Ed,")).ToArray();
+
+            Assert.Equal(4, lines.Length);
+            Assert.Equal("Ed,2000/03/01,12:00,4,AUTO,\"Ctrl startup - Power connected (230V 50Hz)\"", lines[0]);
+            Assert.StartsWith("Ed,2024/03/05,10:00,260,AUTO,\"01 04 00 06 00 01", lines[1]);
+            Assert.StartsWith("Ed,2024/03/05,10:01,39,AUTO,\"UnitTest readings[A]: Zero:0.000", lines[2]);
+            Assert.Equal("Ed,2024/03/05,10:02,39,AUTO,\"Unknown: " + string.Join(" ", Enumerable.Range(1, 51)) + "\"", lines[3]);
         }
 
         [Fact]

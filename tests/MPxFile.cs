@@ -14,9 +14,7 @@ namespace Tests
     static class MPxFile
     {
         public const int ExtendedLength = 148;
-        // The firmware's date rule (Utils.ToDateTime) counts one leap day fewer than the calendar,
-        // so its count of seconds since 2000 reads a time from 2 January 2000 on.
-        static readonly DateTime Epoch = new DateTime(2000, 1, 2);
+        static readonly DateTime Epoch = new DateTime(2000, 1, 1);
 
         /// <summary>
         /// One record: its length byte (the record's size less 4, as data format 1 reads it), the

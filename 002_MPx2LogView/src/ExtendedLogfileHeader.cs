@@ -166,10 +166,9 @@ namespace MPx2LogView
             get
             {
                 // The serial is two 4-character slices of the identifier at offsets 10 and 14,
-                // e.g. "...AAAABBBB" gives "AAAA-BBBB". The identifier always has 18 characters,
-                // so the check against empty never fails and a blank module still yields a padded
-                // result.
-                if (m_expansion_module_1_DIDA != String.Empty)
+                // e.g. "...AAAABBBB" gives "AAAA-BBBB". The identifier always has 18 characters; a
+                // blank or zero-filled one, from an absent module, gives an empty serial.
+                if (m_expansion_module_1_DIDA.Trim(' ', '\0') != String.Empty)
                     return m_expansion_module_1_DIDA.Substring(10, 4) + "-" + m_expansion_module_1_DIDA.Substring(14, 4);
                 else
                     return String.Empty;
@@ -181,7 +180,7 @@ namespace MPx2LogView
         {
             get
             {
-                if (m_expansion_module_2_DIDA != String.Empty)
+                if (m_expansion_module_2_DIDA.Trim(' ', '\0') != String.Empty)
                     return m_expansion_module_2_DIDA.Substring(10, 4) + "-" + m_expansion_module_2_DIDA.Substring(14, 4);
                 else
                     return String.Empty;

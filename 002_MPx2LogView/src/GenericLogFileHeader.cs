@@ -146,7 +146,7 @@ namespace MPx2LogView
                         // Check the SHA-1 fingerprint
                         if (m_specialLogFileHeader.Fingerprint.type == FingerprintType.SHA1)
                         {
-                            SHA1 sha1Generator = new SHA1CryptoServiceProvider();
+                            using SHA1 sha1Generator = new SHA1CryptoServiceProvider();
 
                             // Don't forget to jump to the end of the generic and extended log file header
                             fs.Position = 256 + m_length;

@@ -73,7 +73,7 @@ namespace MPx2LogView
         throw new ArgumentNullException("outFileName");
       }
 
-      string[] files = inFileNames.Trim().Split(',');
+      string[] files = inFileNames.Trim().Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
       if (files.Length == 0)
       {
         throw new System.ArgumentException("At least one file must be specified", "inFileNames");
@@ -86,7 +86,7 @@ namespace MPx2LogView
       }
 
       // Read program settings
-      string path = Path.GetDirectoryName(outFileName);
+      string path = Path.GetDirectoryName(Path.GetFullPath(outFileName));
       // LogView.ini is read from the output file's directory.
       if (!path.EndsWith("\\")) path += "\\";
       path += "LogView.ini";

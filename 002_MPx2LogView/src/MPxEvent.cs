@@ -358,6 +358,16 @@ namespace MPx2LogView
         sb.Append(",0");
         sb.Append(",1");
       }
+      if(Settings.RegulationShow)
+      {
+        sb.Append(",1");
+        sb.Append(",1");
+      }
+      if (Settings.PowerLineShow)
+      {
+        sb.Append(",1");
+        sb.Append(",1");
+      }
       if (Settings.powerShow)
       {
         sb.Append(",1");

@@ -67,7 +67,7 @@ namespace MPx2LogView
             MPxEvent evt = null;
             try
             {
-              MPxLogType logType = (MPxLogType)((data[4] >> 8) | data[5]);
+              MPxLogType logType = (MPxLogType)((data[4] << 8) | data[5]);
 
               // Types hidden by ini settings leave evt null and are not added to the list.
               switch (logType)

@@ -17,19 +17,20 @@ namespace MPx2LogView
         /// <summary>
         /// Reads the descriptor from bytes 8-9, the count from 10-11 and each value from 12 onward,
         /// two bytes per value. If the data is too short, any exception is swallowed and the fields
-        /// read so far stay as they are.
+        /// read so far stay as they are; the value list is allocated before anything is read.
         /// </summary>
         public MPxMischParmsEvent(Byte[] data, Int32 numBytes)
             : base(data, "Misch Parms")
         {
+            m_parmList = new Int16[50];
             try
             {
             m_descriptor = (UInt16)((data[8] << 8) | data[9]);
             m_parmCnt = (UInt16)((data[10] << 8) | data[11]);
 
-            // Fixed size of 50, so up to 50 counted values can be stored. Layouts that read a
+            // At least 50 slots, and one for each counted value beyond that. Layouts that read a
             // fixed index get 0 for slots the record did not fill.
-            m_parmList = new Int16[50];
+            m_parmList = new Int16[Math.Max(50, (int)m_parmCnt)];
             for (Int32 n = 0; n < m_parmCnt; n++)
                 m_parmList[n] = (Int16)((data[12 + (2 * n)] << 8) | data[13 + (2 * n)]);
             }

@@ -115,8 +115,7 @@ namespace MPx2LogView
                 // SensorToText. The scale is 3/5, so a raw 1000 becomes 600.
                 if (m_avl < 0x7ff0)
                 {
-                    m_avl *= 3;
-                    m_avl /= 5;
+                    m_avl = (short)((m_avl * 3) / 5);
                 }
                 m_sup_real = (short)(data[50] << 8 | data[51]);
             }

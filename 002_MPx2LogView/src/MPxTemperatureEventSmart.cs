@@ -343,7 +343,7 @@ namespace MPx2LogView
                     m_ecovalve_sh = (short)(data[offset + 0] << 8 | data[offset + 1]);
                     offset += 2;
                     m_ecovalve_OD = (short)(data[offset + 0] << 8 | data[offset + 1]);
-                    offset += 1;
+                    offset += 2;
                     Settings.ecovalveShow = true;
                 }
                 else

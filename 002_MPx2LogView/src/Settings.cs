@@ -49,8 +49,7 @@ namespace MPx2LogView
         public static bool RegulationShow = false;
 
         /// <summary>
-        /// Resets the per-value show flags to hidden. PowerLineShow and RegulationShow are not
-        /// touched here.
+        /// Resets the per-value show flags to hidden.
         /// </summary>
         public static void ReInit()
         {
@@ -67,10 +66,13 @@ namespace MPx2LogView
             ecovalveShow = false;
             powerShow = false;
             debugShow = false;
+            PowerLineShow = false;
+            RegulationShow = false;
         }
 
         /// <summary>
-        /// Turns on the same set of flags that ReInit clears.
+        /// Turns on the flags that ReInit clears, except PowerLineShow and RegulationShow, which
+        /// only their ini switches turn on.
         /// </summary>
         public static void SetAllShow()
         {

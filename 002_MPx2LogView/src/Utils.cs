@@ -30,9 +30,8 @@ namespace MPx2LogView
         /// </summary>
         public static bool SensorValueValid(Int16 val)
         {
-            // The cast to unsigned makes negative readings (0x8000 and up) count as invalid along
-            // with the codes above 0x7FF0.
-            if ((UInt16)val <= 0x7FF0)
+            // Negative readings are valid; only the codes above 0x7FF0 are error states.
+            if (val <= 0x7FF0)
                 return true;
             return false;
         }
@@ -165,13 +164,10 @@ namespace MPx2LogView
 
             // calculate year
             year4 = (UInt64)(days / 365);
-            // Estimates the year and the number of leap days before it, counting one per four
-            // years. The current year's own leap day is not counted if that year is itself a leap
-            // year.
+            // Estimates the year and the number of leap days before it: one for each leap year
+            // from 2000 up to, but not including, the estimated year.
             year = (int)year4;
-            year4 = (UInt64)(year4 / 4);
-            if ((UInt64)(year % 4) == 0)
-                year4--;
+            year4 = (UInt64)((year + 3) / 4);
 
             // count days for day in year
             time = (UInt64)(days % 365);
@@ -181,9 +177,7 @@ namespace MPx2LogView
             {
                 time += 365;
                 year--;
-                year4 = (UInt64)(year / 4);
-                if ((UInt64)(year % 4) == 0)
-                    year4--;
+                year4 = (UInt64)((year + 3) / 4);
             }
             time -= year4;
 

@@ -69,7 +69,11 @@ namespace SGPlus2LogView
 				throw new ArgumentNullException( "outFileName" );
 			}
 
-			string[] files = inFileNames.Trim().Split( ',' );
+			string[] files = inFileNames.Trim().Split( new[] { ',' }, StringSplitOptions.RemoveEmptyEntries );
+			if( files.Length == 0 )
+			{
+				throw new ArgumentException( "At least one file must be specified", "inFileNames" );
+			}
 
 			outFileName = outFileName.Trim();
 			if( outFileName.Length == 0 )
@@ -79,7 +83,7 @@ namespace SGPlus2LogView
 
 			// The program settings and the configured alarm list are read from the output file's
 			// directory.
-			string path = Path.GetDirectoryName( outFileName );
+			string path = Path.GetDirectoryName( Path.GetFullPath( outFileName ) );
 			IniFileReader iniFile = new IniFileReader( Path.Combine( path, "LogView.ini" ) );
 			XmlAlarmListFileReader.Read( Path.Combine( path, "AlarmList.xml" ) );
 
