@@ -130,7 +130,7 @@ namespace Ctr4Lv
 				MeasurementSet measurement = measurementSets[0] as MeasurementSet;
 				// write a header
 				sb.AppendLine();
-				sb.AppendLine(string.Format("Start Date: {0}{1}Stop Date: {2}", measurement.MeasurementTime.ToString("yyyy/MM/dd"), TAB, this.EndTime.ToString("yyyy/MM/dd"), TAB));
+				sb.AppendLine(string.Format("Start Date: {0}{1}Stop Date: {2}", measurement.MeasurementTime.ToString("yyyy/MM/dd"), TAB, ((MeasurementSet)measurementSets[measurementSets.Count - 1]).MeasurementTime.ToString("yyyy/MM/dd"), TAB));
 				sb.AppendLine();
 				sb.AppendLine(string.Format("Temperature in {0}    Maximum consecutive time below (Hours)", temperatureUnit));
 				sb.Append(string.Format("").PadLeft(20));
@@ -192,7 +192,7 @@ namespace Ctr4Lv
 		}
 		public override string ToString()
 		{
-			return string.Format ("Start date: {0}, End date: {1}, Measurement Set Count {2}, Measurements pr. set {3}", this.StartTime.ToString("yyyy/MM/dd hh:mm"), this.EndTime.ToString("yyyy/MM/dd hh:mm"), m_measurementSets.Count, this.MeasurementCount);
+			return string.Format ("Start date: {0}, End date: {1}, Measurement Set Count {2}, Measurements pr. set {3}", this.StartTime.ToString("yyyy/MM/dd HH:mm"), this.EndTime.ToString("yyyy/MM/dd HH:mm"), m_measurementSets.Count, this.MeasurementCount);
 		}
 		private ArrayList GetMeasurementsWithinTimeInterval(DateTime start, DateTime end)
 		{

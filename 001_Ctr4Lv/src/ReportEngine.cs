@@ -353,7 +353,7 @@ namespace Ctr4Lv
                                                 // previous row as the section's interval. Any other
                                                 // gap, including a gap back in time, starts a new
                                                 // section.
-                                                if ((int)ctrReport.TimeInterval.Duration().TotalMinutes != (int)timceDiff.Duration().TotalMinutes)
+                                                if ((int)ctrReport.TimeInterval.Duration().TotalMinutes != (int)timceDiff.TotalMinutes)
                                                 {
                                                     goToNext = true;
                                                 }
