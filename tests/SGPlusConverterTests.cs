@@ -71,6 +71,7 @@ namespace Tests
                 Record(1, 1, KEY_ACK, 6),
                 Record(2, 1, KEY, 200),
                 Record(3, 2, KEY_ACK, 0x01, 0, 0xA1, 0x04, 0, 0, 0, 0, 0),
+                Record(4, 2, KEY_ACK, 0x1E, 0, 0xE7, 0xFF, 0, 0, 0, 0, 0),
             };
             Assert.Equal(new[]
             {
@@ -78,6 +79,7 @@ namespace Tests
                 "\"Alarm A107 Ack - External overload\"",
                 "\"Alarm A301 Set - Unknown alarm ID\"",
                 "\"Message M101 Ack - Battery voltage low\",\"Voltage: 11.85 V\"",
+                "\"Message M130 Ack - Delayed output timed out\",\"Temperature: -2.5 C\"",
             }, Events(Convert(records)));
 
             File("AlarmList.xml", "<AlarmList><Alarm code=\"106\">Starter relay</Alarm><Message code=\"101\">Battery low</Message></AlarmList>");

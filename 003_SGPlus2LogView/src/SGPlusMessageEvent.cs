@@ -231,7 +231,7 @@ namespace SGPlus2LogView
 					break;
 				case 0x1E:
 					message += "Delayed output timed out";
-					messageExtendedInfo += string.Format( "Temperature: {0} C", Convert.ToDouble( m_logValue / 10.0 ).ToString( "F1" ) );
+					messageExtendedInfo += string.Format( "Temperature: {0} C", Convert.ToDouble( m_sensorValue / 10.0 ).ToString( "F1" ) );
 					break;
 				case 0x1F:
 					message += "RL5 (starter) feedback failure";
