@@ -177,11 +177,11 @@ namespace Ctr4Lv
 						}
 					}
 					// Now, display the rows
-					for(int gh = 0; gh < this.MeasurementCount; gh++)
+					for(int j = 0; j < this.MeasurementCount; j++)
 					{
 						// Hours are shown with one decimal in the invariant culture, so the
 						// separator does not depend on the machine.
-						sb.Append(string.Format("{0}", maxTimes[gh, i].TotalHours.ToString("0.0", CultureInfo.InvariantCulture).PadLeft(10)));
+						sb.Append(string.Format("{0}", maxTimes[j, i].TotalHours.ToString("0.0", CultureInfo.InvariantCulture).PadLeft(10)));
 					}
 						sb.AppendLine();
 				}

@@ -29,7 +29,7 @@ namespace Ctr4Lv
         private const int INPUTHEADER_CORRUPTED = 70;
         private const int NO_MEASUREMENTS_TO_REPORT = 80;
         private const int NO_USDA_MEASUREMENTS_TO_REPORT = 81;
-        private const int CONTAINER_ID_LENGHT_FAILURE = 90;
+        private const int CONTAINER_ID_LENGTH_FAILURE = 90;
 
         #endregion
 
@@ -140,7 +140,7 @@ namespace Ctr4Lv
         {
             // Accepts 10 characters, or 11 when a check digit is included; the check digit is
             // dropped.
-            if (string.IsNullOrEmpty(ContainerID) || (ContainerID.Length < 10) || (ContainerID.Length > 11)) return CONTAINER_ID_LENGHT_FAILURE;
+            if (string.IsNullOrEmpty(ContainerID) || (ContainerID.Length < 10) || (ContainerID.Length > 11)) return CONTAINER_ID_LENGTH_FAILURE;
 
             if (ContainerID.Length == 11) ContainerID = ContainerID.Substring(0, 10); //cut out check digit
 
@@ -347,13 +347,13 @@ namespace Ctr4Lv
                                             else if (ctrReport.TimeInterval.Ticks > 0)
                                             {
                                                 //Cold Treatment Report initialized - BUT different time interval
-                                                var timceDiff = measDate - ctrReport.EndTime;
+                                                var timeDiff = measDate - ctrReport.EndTime;
                                                 // A row belongs to the current section only if it
                                                 // comes the same whole number of minutes after the
                                                 // previous row as the section's interval. Any other
                                                 // gap, including a gap back in time, starts a new
                                                 // section.
-                                                if ((int)ctrReport.TimeInterval.Duration().TotalMinutes != (int)timceDiff.TotalMinutes)
+                                                if ((int)ctrReport.TimeInterval.Duration().TotalMinutes != (int)timeDiff.TotalMinutes)
                                                 {
                                                     goToNext = true;
                                                 }

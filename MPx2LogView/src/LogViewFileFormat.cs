@@ -25,7 +25,7 @@ namespace MPx2LogView
          sb.AppendLine(String.Format(prefix + ",\"Power module id       : {0}\"", header.Special.PowerModuleId));
          // Same 18-character rule as the controller serial: a shorter power module DIDA makes this
          // line throw.
-         sb.AppendLine(String.Format(prefix + ",\"Power module SN       : {0}\"", header.Extended.PowerModeuleDIDA.Substring(0, 18)));
+         sb.AppendLine(String.Format(prefix + ",\"Power module SN       : {0}\"", header.Extended.PowerModuleDIDA.Substring(0, 18)));
          sb.AppendLine(String.Format(prefix + ",\"Power Module firmware : {0} {1}\"", header.PowerModuleVersion, header.PowerModuleRevision));
          sb.AppendLine(String.Format(prefix + ",\"TK Unit id            : {0}\"", header.Special.UnitId));
          sb.AppendLine(String.Format(prefix + ",\"TK Serial number      : {0}\"", header.Special.SerialNumber));
@@ -108,14 +108,14 @@ namespace MPx2LogView
          // The value is pluralised by PtiMaxAge itself: 1 prints "day" and any other value,
          // including 0, prints "days".
          sb.AppendLine(String.Format(prefix + ",\"PTI max age             {0} {1}\"", header.Special.PtiMaxAge.ToString("F0", ci), ((header.Special.PtiMaxAge != 1) ? "days" : "day")));
-         sb.AppendLine(String.Format(prefix + ",\"Expansion module 1      {0}\"", Text.CompatibilityText(header.Extended.ExpansionModule1Compability)));
+         sb.AppendLine(String.Format(prefix + ",\"Expansion module 1      {0}\"", Text.CompatibilityText(header.Extended.ExpansionModule1Compatibility)));
          // The ini.showDida setting decides whether each expansion module is identified by its
          // full DIDA or by its serial number. The same choice applies to both modules.
          if (ini.showDida)
             sb.AppendLine(String.Format(prefix + ",\"Expansion module 1 DIDA {0}\"", header.Extended.ExpansionModule1DIDA));
          else
             sb.AppendLine(String.Format(prefix + ",\"Expansion module 1 id   {0}\"", header.Extended.ExpansionModule1SerialNumber));
-         sb.AppendLine(String.Format(prefix + ",\"Expansion module 2      {0}\"", Text.CompatibilityText(header.Extended.ExpansionModule2Compability)));
+         sb.AppendLine(String.Format(prefix + ",\"Expansion module 2      {0}\"", Text.CompatibilityText(header.Extended.ExpansionModule2Compatibility)));
          if (ini.showDida)
             sb.AppendLine(String.Format(prefix + ",\"Expansion module 2 DIDA {0}\"", header.Extended.ExpansionModule2DIDA));
          else
@@ -353,7 +353,7 @@ namespace MPx2LogView
 
          if (ini.showDida)
          {
-            sb.AppendLine(String.Format("Ci,\"Power Module DIDA   : {0}\"", header.Extended.PowerModeuleDIDA));
+            sb.AppendLine(String.Format("Ci,\"Power Module DIDA   : {0}\"", header.Extended.PowerModuleDIDA));
          }
 
          // Only SHA1 fingerprints produce a line; any other type is omitted entirely.

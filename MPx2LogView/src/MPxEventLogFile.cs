@@ -54,8 +54,8 @@ namespace MPx2LogView
             // Each record starts with a length byte. The total length is this value plus 4 bytes
             // for format 1, or plus 9 for other formats. For example, 6 with format 1 reads 10
             // bytes.
-            int fourMinusNumBytes = br.ReadByte();
-            byte[] data = br.ReadBytes(fourMinusNumBytes + (m_header.EventDataFormat == 1 ? 4 : 9));
+            int numBytes = br.ReadByte();
+            byte[] data = br.ReadBytes(numBytes + (m_header.EventDataFormat == 1 ? 4 : 9));
             // ReadBytes can return fewer bytes at the end of the file. Records of 256 bytes or
             // more are skipped, and the stream has already moved past them.
             if (data.Length >= 256)
@@ -73,158 +73,158 @@ namespace MPx2LogView
               switch (logType)
               {
                 case MPxLogType.LOG_ID_TEMPERATURE_EVENT:
-                  evt = new MPxTemperatureEvent(data, fourMinusNumBytes, m_header);
+                  evt = new MPxTemperatureEvent(data, numBytes, m_header);
                   if (ini.eventlogShowTempLines) evt.LogToEventLog = true;
                   evt.LogToTemperatureLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_ALARM_EVENT:
-                  evt = new MPxAlarmEvent(data, fourMinusNumBytes);
+                  evt = new MPxAlarmEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_WARNING_EVENT:
                   if (ini.eventlogShowWarnings)
                   {
-                    evt = new MPxMessageEvent(data, fourMinusNumBytes);
+                    evt = new MPxMessageEvent(data, numBytes);
                     evt.LogToEventLog = true;
                   }
                   break;
 
                 case MPxLogType.LOG_ID_POWER_EVENT:
-                  evt = new MPxPowerEvent(data, fourMinusNumBytes);
+                  evt = new MPxPowerEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_RETRIEVED_EVENT:
-                  evt = new MPxLogRetrievedEvent(data, fourMinusNumBytes);
+                  evt = new MPxLogRetrievedEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_DEFROST_START_EVENT:
-                  evt = new MPxDefrostStartEvent(data, fourMinusNumBytes);
+                  evt = new MPxDefrostStartEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_DEFROST_END_EVENT:
-                  evt = new MPxDefrostEndEvent(data, fourMinusNumBytes);
+                  evt = new MPxDefrostEndEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_PASS_THROUGH_TEXT_EVENT:
-                  evt = new MPxPassThroughTextEvent(data, fourMinusNumBytes);
+                  evt = new MPxPassThroughTextEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_CONFIG_ITEM_TEXT_EVENT:
-                  evt = new MPxConfigTextEvent(data, fourMinusNumBytes);
+                  evt = new MPxConfigTextEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_CONFIG_ITEM_EVENT:
-                  evt = new MPxConfigValueEvent(data, fourMinusNumBytes);
+                  evt = new MPxConfigValueEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_PTI_START_EVENT:
-                  evt = new MPxPTIStartEvent(data, fourMinusNumBytes);
+                  evt = new MPxPTIStartEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   evt.LogToPtiLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_PTI_END_EVENT:
-                  evt = new MPxPTIEndEvent(data, fourMinusNumBytes);
+                  evt = new MPxPTIEndEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   evt.LogToPtiLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_WATCH_CHANGED_EVENT:
-                  evt = new MPxWatchChangedEvent(data, fourMinusNumBytes);
+                  evt = new MPxWatchChangedEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_BATTERY_STATE_EVENT:
                   if (ini.eventlogShowBatteryState)
                   {
-                    evt = new MPxBatteryStateEvent(data, fourMinusNumBytes);
+                    evt = new MPxBatteryStateEvent(data, numBytes);
                     evt.LogToEventLog = true;
                   }
                   break;
 
                 case MPxLogType.LOG_ID_TRIP_START_EVENT:
-                  evt = new MPxTripStartEvent(data, fourMinusNumBytes);
+                  evt = new MPxTripStartEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_CORRECTION_FACTOR_EVENT:
-                  evt = new MPxCorrectionFactorEvent(data, fourMinusNumBytes);
+                  evt = new MPxCorrectionFactorEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_PROBE_STATUS_EVENT:
-                  evt = new MPxProbeStatusEvent(data, fourMinusNumBytes);
+                  evt = new MPxProbeStatusEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_EVENT_LOG_STATUS_EVENT:
-                  evt = new MPxLogStatusEvent(data, fourMinusNumBytes);
+                  evt = new MPxLogStatusEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_CURRENT_EVENT:
-                  evt = new MPxCurrentEvent(data, fourMinusNumBytes);
+                  evt = new MPxCurrentEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_TIME_STAMP_EVENT:
-                  evt = new MPxTimeStampEvent(data, fourMinusNumBytes);
+                  evt = new MPxTimeStampEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_HEADER_INFO_EVENT:
-                  evt = new MPxHeaderInfoEvent(data, fourMinusNumBytes);
+                  evt = new MPxHeaderInfoEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_NEW_SOFTWARE_EVENT:
-                  evt = new MPxNewSoftwareEvent(data, fourMinusNumBytes);
+                  evt = new MPxNewSoftwareEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_MANUAL_FUNCTION_TEST_START_EVENT:
-                  evt = new MPxManualFunctionTestStartEvent(data, fourMinusNumBytes);
+                  evt = new MPxManualFunctionTestStartEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_MANUAL_FUNCTION_TEST_END_EVENT:
-                  evt = new MPxManualFunctionTestEndEvent(data, fourMinusNumBytes);
+                  evt = new MPxManualFunctionTestEndEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_AUTO_CONFIGURATION_START_EVENT:
-                  evt = new MPxAutoConfigStartEvent(data, fourMinusNumBytes);
+                  evt = new MPxAutoConfigStartEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_AUTO_CONFIGURATION_END_EVENT:
-                  evt = new MPxAutoConfigEndEvent(data, fourMinusNumBytes);
+                  evt = new MPxAutoConfigEndEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_SMART_PTI:
-                  evt = new MPxSmartPtiEvent(data, fourMinusNumBytes);
+                  evt = new MPxSmartPtiEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   evt.LogToPtiLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_PTI_ABORTED_EVENT:
-                  evt = new MPxPtiAbortedEvent(data, fourMinusNumBytes);
+                  evt = new MPxPtiAbortedEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   evt.LogToPtiLog = true;
                   break;
                   
                 case MPxLogType.LOG_ID_TEMPERATURE_EVENT_SMART:
-                  evt = new MPxTemperatureEventSmart(data, fourMinusNumBytes, m_header);
+                  evt = new MPxTemperatureEventSmart(data, numBytes, m_header);
                   if (ini.eventlogShowTempLines) evt.LogToEventLog = true;
                   
                   // The 60-minute filter takes precedence over 30, and 30 over 15. Because Minute
@@ -252,61 +252,61 @@ namespace MPx2LogView
                 case MPxLogType.LOG_ID_RMM_STATE_EVENT:
                   if (ini.eventlogShowRmmState)
                   {
-                    evt = new MPxRmmStateEvent(data, fourMinusNumBytes);
+                    evt = new MPxRmmStateEvent(data, numBytes);
                     evt.LogToEventLog = true;
                   }
                   break;
 
                 case MPxLogType.LOG_ID_BATTERY_LOGGING_INFO:
-                  evt = new MPxBatteryLoggingInfoEvent(data, fourMinusNumBytes);
+                  evt = new MPxBatteryLoggingInfoEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_OPTION_CHANGE_EVENT:
-                  evt = new MPxOptionChangeEvent(data, fourMinusNumBytes);
+                  evt = new MPxOptionChangeEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_AFAM_STATE_EVENT:
-                  evt = new MPxAfamStateEvent(data, fourMinusNumBytes);
+                  evt = new MPxAfamStateEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_SETTINGS_GENERAL_EVENT:
                   // Kept in the list but sets no log flag, so it writes no output line.
-                  evt = new MPxSettingGeneralEvent(data, fourMinusNumBytes);
+                  evt = new MPxSettingGeneralEvent(data, numBytes);
                   break;
 
                 case MPxLogType.LOG_ID_CT_EVENT:
-                  evt = new MPxCTEvent(data, fourMinusNumBytes);
+                  evt = new MPxCTEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_MTS_EVENT:
-                  evt = new MPxMTSEvent(data, fourMinusNumBytes);
+                  evt = new MPxMTSEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_EVENT_LOG_SW_UPDATED:
-                  evt = new MPxSoftwareUpdatedEvent(data, fourMinusNumBytes);
+                  evt = new MPxSoftwareUpdatedEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 case MPxLogType.LOG_ID_DEBUG_PASS_THROUGH_TEXT_EVENT:
                   if (ini.eventLogShowDebug)
                   {
-                    evt = new MPxDebugPassThroughTextEvent(data, fourMinusNumBytes);
+                    evt = new MPxDebugPassThroughTextEvent(data, numBytes);
                     evt.LogToEventLog = true;
                   }
                   break;
 
                 case MPxLogType.LOG_ID_MISCH_PARMS:
-                  evt = new MPxMischParmsEvent(data, fourMinusNumBytes);
+                  evt = new MPxMischParmsEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
 
                 default:
-                  evt = new MPxUnknownEvent(data, fourMinusNumBytes);
+                  evt = new MPxUnknownEvent(data, numBytes);
                   evt.LogToEventLog = true;
                   break;
               }

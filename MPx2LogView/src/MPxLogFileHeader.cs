@@ -31,9 +31,9 @@ namespace MPx2LogView
             }
 
             m_applicationVersion = header.ExtendedInfo.Version;
-            // Note the cross-over: the revision comes from PowerModeuleVersion and the version
-            // comes from PMVersion.
-            m_powerModuleRevision = header.ExtendedInfo.PowerModeuleVersion;
+            // Note the cross-over: the revision comes from ExtendedInfo.PowerModuleVersion and the
+            // version comes from ExtendedInfo.PMVersion.
+            m_powerModuleRevision = header.ExtendedInfo.PowerModuleVersion;
             m_powerModuleVersion = header.ExtendedInfo.PMVersion;
             m_packageVersion = header.ExtendedInfo.PackageVersion;
 

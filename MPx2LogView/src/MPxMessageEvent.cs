@@ -5,7 +5,7 @@ namespace MPx2LogView
 {
     sealed class MPxMessageEvent : MPxEvent
     {
-        private readonly UInt32 m_alarmID;
+        private readonly UInt32 m_warningID;
         private readonly Byte m_action;
         private readonly Byte m_state;
         private readonly Byte m_info;
@@ -20,7 +20,7 @@ namespace MPx2LogView
         {
             try
             {
-                m_alarmID = (UInt32)(data[8] << 24) | (UInt32)(data[9] << 16) | (UInt32)(data[10] << 8) | (UInt32)(data[11]);
+                m_warningID = (UInt32)(data[8] << 24) | (UInt32)(data[9] << 16) | (UInt32)(data[10] << 8) | (UInt32)(data[11]);
                 m_action = (Byte)data[12];
                 m_state = (Byte)data[13];
                 if (numBytes > 14)
@@ -43,12 +43,12 @@ namespace MPx2LogView
             String s;
 
             s = "Warning #";
-            s += m_alarmID.ToString() + " ";
+            s += m_warningID.ToString() + " ";
             // 1 = Set, 2 = Ack; any other action value shows as "Clr".
             s += m_action == 1 ? "Set" :
                      m_action == 2 ? "Ack" :
                                      "Clr";
-            s += " - " + Text.WarningText(m_alarmID);
+            s += " - " + Text.WarningText(m_warningID);
 
             // Info 1 and 2 report whether repeats of this warning are logged.
             if (m_info == 1)

@@ -24,7 +24,7 @@ namespace MPx2LogView
         private readonly float m_economyMax;
         private readonly uint m_caOption;
         private readonly uint m_humidityMode;
-        private readonly float m_corrctionFactorCargo;
+        private readonly float m_correctionFactorCargo;
         private readonly uint m_afamMode;
         private readonly uint[] m_runtime;
         private readonly float m_inrange;
@@ -72,7 +72,7 @@ namespace MPx2LogView
                 m_humidityMode = data[53];
                 // The signed raw byte is shifted by 5 and then scaled by 0.1. For example, raw 7
                 // gives 0.2 and raw 0 gives -0.5.
-                m_corrctionFactorCargo = Convert.ToSingle(((sbyte)data[54] - 5) * 0.1);
+                m_correctionFactorCargo = Convert.ToSingle(((sbyte)data[54] - 5) * 0.1);
                 m_afamMode = data[55];
 
                 /* Runtime */
@@ -164,7 +164,7 @@ namespace MPx2LogView
         {
             get
             {
-                return m_corrctionFactorCargo;
+                return m_correctionFactorCargo;
             }
         }
 

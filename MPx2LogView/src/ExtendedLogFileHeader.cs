@@ -16,8 +16,8 @@ namespace MPx2LogView
         private readonly UInt16 m_dateTimeOffset;
         private readonly string m_powerModuleVersion;
         private readonly string m_pm_version;
-        private readonly UInt16 m_expansion_module_1_compability;
-        private readonly UInt16 m_expansion_module_2_compability;
+        private readonly UInt16 m_expansion_module_1_compatibility;
+        private readonly UInt16 m_expansion_module_2_compatibility;
         private readonly string m_expansion_module_1_DIDA;
         private readonly string m_expansion_module_2_DIDA;
         private readonly HardwareIdType m_hardwareType;
@@ -58,8 +58,8 @@ namespace MPx2LogView
                 m_pm_version += string.Format(".{0}", buildVersion);
             }
 
-            m_expansion_module_1_compability = Convert.ToUInt16((data[73] << 8) | data[74]);
-            m_expansion_module_2_compability = Convert.ToUInt16((data[75] << 8) | data[76]);
+            m_expansion_module_1_compatibility = Convert.ToUInt16((data[73] << 8) | data[74]);
+            m_expansion_module_2_compatibility = Convert.ToUInt16((data[75] << 8) | data[76]);
             m_expansion_module_1_DIDA = System.Text.Encoding.ASCII.GetString(data, 77, 18);
             m_expansion_module_2_DIDA = System.Text.Encoding.ASCII.GetString(data, 95, 18);
             m_hardwareType = (HardwareIdType) data[113];
@@ -101,13 +101,13 @@ namespace MPx2LogView
         }
 
         // Power Module DIDA
-        public string PowerModeuleDIDA
+        public string PowerModuleDIDA
         {
             get { return m_powerModuleDIDA; }
         }
 
         // Power Module Version
-        public string PowerModeuleVersion
+        public string PowerModuleVersion
         {
             get { return m_powerModuleVersion; }
         }
@@ -136,16 +136,16 @@ namespace MPx2LogView
             get { return m_pm_version; }
         }
 
-        // Expansion Module 1 Compability
-        public UInt16 ExpansionModule1Compability
+        // Expansion Module 1 Compatibility
+        public UInt16 ExpansionModule1Compatibility
         {
-            get { return m_expansion_module_1_compability; }
+            get { return m_expansion_module_1_compatibility; }
         }
 
-        // Expansion Module 2 Compability
-        public UInt16 ExpansionModule2Compability
+        // Expansion Module 2 Compatibility
+        public UInt16 ExpansionModule2Compatibility
         {
-            get { return m_expansion_module_2_compability; }
+            get { return m_expansion_module_2_compatibility; }
         }
 
         // Expansion Module 1 DIDA
