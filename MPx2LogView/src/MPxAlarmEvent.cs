@@ -25,11 +25,11 @@ namespace MPx2LogView
             {
                 m_logNo = (UInt16)((data[4] << 8) | data[5]);
                 m_alarmID = (UInt32)(data[8] << 24) | (UInt32)(data[9] << 16) | (UInt32)(data[10] << 8) | (UInt32)(data[11]);
-                m_action = (Byte)data[12];
-                m_state = (Byte)data[13];
+                m_action = data[12];
+                m_state = data[13];
                 // Unlike the warning record, the info byte is read whatever the length; a short
                 // record throws and ends parsing there.
-                m_info = (Byte)data[14];
+                m_info = data[14];
                 if (numBytes > 15 && data[15] > 0)
                 {
                     m_additionalInfo = " : " + System.Text.Encoding.UTF8.GetString(data, 15, numBytes - 11 - 1);

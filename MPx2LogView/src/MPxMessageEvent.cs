@@ -21,10 +21,10 @@ namespace MPx2LogView
             try
             {
                 m_warningID = (UInt32)(data[8] << 24) | (UInt32)(data[9] << 16) | (UInt32)(data[10] << 8) | (UInt32)(data[11]);
-                m_action = (Byte)data[12];
-                m_state = (Byte)data[13];
+                m_action = data[12];
+                m_state = data[13];
                 if (numBytes > 14)
-                    m_info = (Byte)data[14];
+                    m_info = data[14];
                 // The text is only read when byte 15 is non-zero. Its length is numBytes - 12,
                 // taken from byte 15 onward.
                 if (numBytes > 15 && data[15] > 0 )

@@ -74,7 +74,7 @@ namespace MPx2LogView
                 m_voltage = (Int16) ((data[29] << 8) | data[30]);
                 // Frequency is a single byte, so it ranges 0 to 255 before scaling, unlike the
                 // two-byte voltage.
-                m_frequency = (Int16) data[31];
+                m_frequency = data[31];
                 // Each phase current is one unsigned byte, 0 to 255; index 3 is printed in
                 // brackets in the report.
                 m_biasCurrent[0] = data[32];

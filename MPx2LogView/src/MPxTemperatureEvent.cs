@@ -52,17 +52,17 @@ namespace MPx2LogView
             // RunningSetPoint state. A disabled setpoint stores 0x7ffe, which SensorToText renders
             // as blanks.
             if (RunningSetPoint.RhOn)
-                m_setPointRh = (short)RunningSetPoint.Rh;
+                m_setPointRh = RunningSetPoint.Rh;
             else
                 m_setPointRh = 0x7ffe;
 
             if (RunningSetPoint.Co2On)
-                m_setPointCo2 = (short)RunningSetPoint.Co2;
+                m_setPointCo2 = RunningSetPoint.Co2;
             else
                 m_setPointCo2 = 0x7ffe;
 
             if (RunningSetPoint.O2On)
-                m_setPointO2 = (short)RunningSetPoint.O2;
+                m_setPointO2 = RunningSetPoint.O2;
             else
                 m_setPointO2 = 0x7ffe;
 

@@ -183,7 +183,7 @@ namespace MPx2LogView
                 // casts keep the top byte from going through signed int.
                 if ((m_sensors & 0x00020000) != 0)
                 {
-                    m_statusFlags = (uint)((uint)data[offset + 0] << 24 | (uint)data[offset + 1] << 16 | (uint)data[offset + 2] << 8 | data[offset + 3]);
+                    m_statusFlags = (uint)data[offset + 0] << 24 | (uint)data[offset + 1] << 16 | (uint)data[offset + 2] << 8 | data[offset + 3];
                     offset += 4;
                 }
 

@@ -160,17 +160,17 @@ namespace MPx2LogView
             UInt64 days, year4, temp, time;
 
             // get date without time
-            days = (UInt64)(secSince2000 / 86400);
+            days = secSince2000 / 86400;
 
             // calculate year
-            year4 = (UInt64)(days / 365);
+            year4 = days / 365;
             // Estimates the year and the number of leap days before it: one for each leap year
             // from 2000 up to, but not including, the estimated year.
             year = (int)year4;
             year4 = (UInt64)((year + 3) / 4);
 
             // count days for day in year
-            time = (UInt64)(days % 365);
+            time = days % 365;
             // If the leap days push the date back past the start of the estimated year, it steps
             // back one year and recounts the leap days.
             if (time < year4)
@@ -185,12 +185,12 @@ namespace MPx2LogView
             for (month = 1; month <= 12; month++)
             {
                 if (month == 2 && isleap(year) == true)
-                    temp = (UInt64)29;
+                    temp = 29;
                 else
-                    temp = (UInt64)daytab(month);
+                    temp = daytab(month);
                 if (time >= temp)
                 {
-                    time -= (UInt64)temp;
+                    time -= temp;
                 }
                 else
                 {

@@ -57,7 +57,7 @@ namespace SGPlus2LogView
 				case 0x7FFB: retVal = "SHORT"; break;
 				case 0x7FFA: retVal = "ABOVE"; break;
 				case 0x7FF9: retVal = "BELOW"; break;
-				default: retVal = Convert.ToDouble( val / 10.0 ).ToString( "F1" );
+				default: retVal = ( val / 10.0 ).ToString( "F1" );
 					break;
 			}
 			return retVal;
@@ -113,7 +113,7 @@ namespace SGPlus2LogView
 				case 0x01:
 					message += "Battery voltage low";
 					// The battery value is in hundredths of a volt, so 1185 shows as 11.85 V.
-					messageExtendedInfo += string.Format( "Voltage: {0} V", Convert.ToDouble( m_logValue / 100.0 ).ToString( "F2" ) );
+					messageExtendedInfo += string.Format( "Voltage: {0} V", ( m_logValue / 100.0 ).ToString( "F2" ) );
 					break;
 				case 0x02:
 					message += "Digital input failure";
@@ -121,7 +121,7 @@ namespace SGPlus2LogView
 				case 0x03:
 					message += "Output voltage below 180 V";
 					// The output voltage is in tenths of a volt, so 1795 shows as 179.5 V.
-					messageExtendedInfo += string.Format( "Voltage: {0} V", Convert.ToDouble( m_logValue / 10.0 ).ToString( "F1" ) );
+					messageExtendedInfo += string.Format( "Voltage: {0} V", ( m_logValue / 10.0 ).ToString( "F1" ) );
 					break;
 				case 0x04:
 					message += "Air filter blocked";
@@ -197,7 +197,7 @@ namespace SGPlus2LogView
 					{
 						// The exciter current is in hundredths of an ampere, and the frequency
 						// comes from byte 15.
-						messageExtendedInfo += string.Format( ", Exciter current: {0} A, Freq.: {1} Hz, REGOUT: {2}", Convert.ToDouble( m_sensorValue2 / 100.0 ).ToString( "F2" ), m_lastValue, m_sensorValue3 );
+						messageExtendedInfo += string.Format( ", Exciter current: {0} A, Freq.: {1} Hz, REGOUT: {2}", ( m_sensorValue2 / 100.0 ).ToString( "F2" ), m_lastValue, m_sensorValue3 );
 					}
 					break;
 				case 0x17:
@@ -231,7 +231,7 @@ namespace SGPlus2LogView
 					break;
 				case 0x1E:
 					message += "Delayed output timed out";
-					messageExtendedInfo += string.Format( "Temperature: {0} C", Convert.ToDouble( m_sensorValue / 10.0 ).ToString( "F1" ) );
+					messageExtendedInfo += string.Format( "Temperature: {0} C", ( m_sensorValue / 10.0 ).ToString( "F1" ) );
 					break;
 				case 0x1F:
 					message += "RL5 (starter) feedback failure";
@@ -241,7 +241,7 @@ namespace SGPlus2LogView
 					messageExtendedInfo += string.Format( "Voltage: {0} V", GetSensorValue( m_sensorValue ) );
 					if( ini.eventlogShowAllInfo )
 					{
-						messageExtendedInfo += string.Format( ", Exciter current: {0} A, Freq.: {1} Hz, REGOUT: {2}", Convert.ToDouble( m_sensorValue2 / 100.0 ).ToString( "F2" ), m_lastValue, m_sensorValue3 );
+						messageExtendedInfo += string.Format( ", Exciter current: {0} A, Freq.: {1} Hz, REGOUT: {2}", ( m_sensorValue2 / 100.0 ).ToString( "F2" ), m_lastValue, m_sensorValue3 );
 					}
 					break;
 				case 0x21:
@@ -252,7 +252,7 @@ namespace SGPlus2LogView
 					messageExtendedInfo += string.Format( "Voltage: {0} V", GetSensorValue( m_sensorValue ) );
 					if( ini.eventlogShowAllInfo )
 					{
-						messageExtendedInfo += string.Format( ", Exciter current: {0} A, Freq.: {1} Hz, REGOUT: {2}", Convert.ToDouble( m_sensorValue2 / 100.0 ).ToString( "F2" ), m_lastValue, m_sensorValue3 );
+						messageExtendedInfo += string.Format( ", Exciter current: {0} A, Freq.: {1} Hz, REGOUT: {2}", ( m_sensorValue2 / 100.0 ).ToString( "F2" ), m_lastValue, m_sensorValue3 );
 					}
 					break;
 				case 0x23:
@@ -365,7 +365,7 @@ namespace SGPlus2LogView
 					messageExtendedInfo += string.Format( "Voltage: {0} V", GetSensorValue( m_sensorValue ) );
 					if( ini.eventlogShowAllInfo )
 					{
-						messageExtendedInfo += string.Format( ", Exciter current: {0} A, Freq.: {1} Hz, REGOUT: {2}", Convert.ToDouble( m_sensorValue2 / 100.0 ).ToString( "F2" ), m_lastValue, m_sensorValue3 );
+						messageExtendedInfo += string.Format( ", Exciter current: {0} A, Freq.: {1} Hz, REGOUT: {2}", ( m_sensorValue2 / 100.0 ).ToString( "F2" ), m_lastValue, m_sensorValue3 );
 					}
 					break;
 				case 0x2F:
