@@ -130,10 +130,10 @@ namespace Ctr4Lv
 				MeasurementSet measurement = measurementSets[0] as MeasurementSet;
 				// write a header
 				sb.AppendLine();
-				sb.AppendLine(string.Format("Start Date: {0}{1}Stop Date: {2}", measurement.MeasurementTime.ToString("yyyy/MM/dd"), TAB, ((MeasurementSet)measurementSets[measurementSets.Count - 1]).MeasurementTime.ToString("yyyy/MM/dd"), TAB));
+				sb.AppendLine(string.Format("Start Date: {0}{1}Stop Date: {2}", measurement.MeasurementTime.ToString("yyyy/MM/dd"), TAB, ((MeasurementSet)measurementSets[measurementSets.Count - 1]).MeasurementTime.ToString("yyyy/MM/dd")));
 				sb.AppendLine();
 				sb.AppendLine(string.Format("Temperature in {0}    Maximum consecutive time below (Hours)", temperatureUnit));
-				sb.Append(string.Format("").PadLeft(20));
+				sb.Append("".PadLeft(20));
 				foreach (Measurement m in measurement.Measurements)
 				{
 					sb.Append(m.SensorName.PadLeft(10));
@@ -181,7 +181,7 @@ namespace Ctr4Lv
 					{
 						// Hours are shown with one decimal in the invariant culture, so the
 						// separator does not depend on the machine.
-						sb.Append(string.Format("{0}", maxTimes[j, i].TotalHours.ToString("0.0", CultureInfo.InvariantCulture).PadLeft(10)));
+						sb.Append(maxTimes[j, i].TotalHours.ToString("0.0", CultureInfo.InvariantCulture).PadLeft(10));
 					}
 						sb.AppendLine();
 				}

@@ -253,7 +253,6 @@ namespace Ctr4Lv
                         else if (linenumber == 1) //line 1 - USDA MAX:22.2  MIN:18.0 AVG:20.3 START:09/14/2012 22:10:15 END 09/14/2012 22:10:15 T COUNT 23
                         {
                             //line parsing not necessary
-                            line.ToString();
                         }
                         else if (linenumber == 2) //line 2 - ID,DATE,TIME,sensor names...
                         {

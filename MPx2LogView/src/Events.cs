@@ -12,8 +12,7 @@ namespace MPx2LogView
 
         public string GetLogText()
         {
-            string res = "Stamp";
-            return res;
+            return "Stamp";
         }
 
         protected override ushort GetEventSubNumber()
@@ -487,8 +486,7 @@ namespace MPx2LogView
         {
             // A single empty line is returned so that the PTI file still gets a line for this
             // event and its log time can be shown.
-            string[] sb = new string[] { String.Empty }; // to have a line in PTI file, used to display logTime all the times.
-            return sb;
+            return new string[] { String.Empty }; // to have a line in PTI file, used to display logTime all the times.
         }
     }
     internal sealed class MPxWatchChangedEvent : MPxEvent
@@ -580,8 +578,6 @@ namespace MPx2LogView
 
         public string GetLogText()
         {
-            // This culture object is never used; the numbers are formatted by Utils.SensorToText.
-            System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo("en-us");
             string res = "Battery state: ";
 
 			// An unknown state value adds no word, so the voltage directly follows "Battery state:

@@ -26,9 +26,7 @@ namespace MPx2LogView
     {
       System.Reflection.Assembly thisAssembly = System.Reflection.Assembly.GetExecutingAssembly();
 
-      string revision = string.Empty;
-
-      revision = string.Format("{0}.{1}.{2}", thisAssembly.GetName().Version.Major, thisAssembly.GetName().Version.Minor, thisAssembly.GetName().Version.Build);
+      string revision = string.Format("{0}.{1}.{2}", thisAssembly.GetName().Version.Major, thisAssembly.GetName().Version.Minor, thisAssembly.GetName().Version.Build);
       if (thisAssembly.GetName().Version.Revision != 0)
       {
         revision += string.Format(".{0}", thisAssembly.GetName().Version.Revision);

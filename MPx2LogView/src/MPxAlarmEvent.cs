@@ -35,7 +35,7 @@ namespace MPx2LogView
                     m_additionalInfo = " : " + System.Text.Encoding.UTF8.GetString(data, 15, numBytes - 11 - 1);
                 }
             }
-            catch(Exception ex)
+            catch(Exception)
             {
 
             }

@@ -12,20 +12,11 @@ namespace MPx2LogView
         public MPxAutoConfigEndEvent(Byte[] data, Int32 numBytes) : 
             base(data, "Auto Config")
         {
-            try
-            {
-            }
-            catch (Exception ex)
-            {
-            }
         }
 
         public string GetAutoConfigurationEndText()
         {
-            // cultureInfo is not used by the returned text.
-            System.Globalization.CultureInfo cultureInfo = new System.Globalization.CultureInfo("en-us");
-            string text = "Auto configuration end";
-            return text;
+            return "Auto configuration end";
         }
 
         protected override UInt16 GetEventSubNumber()

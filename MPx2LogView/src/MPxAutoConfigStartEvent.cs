@@ -12,20 +12,11 @@ namespace MPx2LogView
         public MPxAutoConfigStartEvent(Byte[] data, Int32 numBytes) : 
             base(data, "Auto Config")
         {
-            try
-            {
-            }
-            catch (Exception ex)
-            {
-            }
         }
 
         public string GetAutoConfigurationStartText()
         {
-            // cultureInfo is not used by the returned text.
-            System.Globalization.CultureInfo cultureInfo = new System.Globalization.CultureInfo("en-us");
-            string text = "Auto configuration start";
-            return text;
+            return "Auto configuration start";
         }
 
         protected override UInt16 GetEventSubNumber()

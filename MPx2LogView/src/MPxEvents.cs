@@ -21,7 +21,7 @@ namespace MPx2LogView
             {
                 m_state = (uint)data[8] << 24 | (uint)data[9] << 16 | (uint)data[10] << 8 | (uint)data[11];
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }
@@ -77,7 +77,7 @@ namespace MPx2LogView
                 m_correctionC = (sbyte)data[11];
                 m_correctionD = (sbyte)data[12];
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }
@@ -152,7 +152,7 @@ namespace MPx2LogView
                 m_direction = data[22];
                 m_pmRunningFlags = (UInt16)(data[23] << 8 | data[24]);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }
@@ -241,7 +241,7 @@ namespace MPx2LogView
                 m_humidity = (Int16)(data[32] << 8 | data[33]);
                 m_avl = (Int16)(data[34] << 8 | data[35]);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }
@@ -315,7 +315,7 @@ namespace MPx2LogView
                 m_duration = m_eventDateTime - Utils.ToDateTime(m_startTime);
                 m_LastEndTime = m_eventDateTime;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }
@@ -382,7 +382,7 @@ namespace MPx2LogView
                 m_sup = (Int16)(data[12] << 8 | data[13]);
                 m_eva = (Int16)(data[14] << 8 | data[15]);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }
@@ -435,9 +435,7 @@ namespace MPx2LogView
 
         public String GetTripStartText()
         {
-            String txt = "Trip start";
-
-            return txt;
+            return "Trip start";
         }
 
         protected override UInt16 GetEventSubNumber()
@@ -478,7 +476,7 @@ namespace MPx2LogView
                 m_versionBuild = (UInt16)(data[25] << 8 | data[26]);
                 m_unitType = data[27];
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }

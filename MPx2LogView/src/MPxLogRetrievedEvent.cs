@@ -17,7 +17,7 @@ namespace MPx2LogView
             {
             m_device = data[8];
             }
-            catch (Exception ex)
+            catch (Exception)
             {
 
             }

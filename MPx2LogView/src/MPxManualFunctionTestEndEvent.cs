@@ -11,20 +11,11 @@ namespace MPx2LogView
         public MPxManualFunctionTestEndEvent(Byte[] data, Int32 numBytes) : 
             base(data, "Manual function test")
         {
-            try
-            {
-            }
-            catch (Exception ex)
-            {
-            }
         }
 
         public string GetManualFunctionTestEndText()
         {
-            // cultureInfo is not used by the returned text.
-            System.Globalization.CultureInfo cultureInfo = new System.Globalization.CultureInfo("en-us");
-            string text = "Manual function test end";
-            return text;
+            return "Manual function test end";
         }
 
         protected override UInt16 GetEventSubNumber()

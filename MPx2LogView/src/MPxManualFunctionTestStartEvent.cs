@@ -11,20 +11,11 @@ namespace MPx2LogView
         public MPxManualFunctionTestStartEvent(Byte[] data, Int32 numBytes) : 
             base(data, "Manual function test")
         {
-            try
-            {
-            }
-            catch (Exception ex)
-            {
-            }
         }
 
         public string GetManualFunctionTestStartText()
         {
-            // cultureInfo is not used by the returned text.
-            System.Globalization.CultureInfo cultureInfo = new System.Globalization.CultureInfo("en-us");
-            string text = "Manual function test start";
-            return text;
+            return "Manual function test start";
         }
 
         protected override UInt16 GetEventSubNumber()

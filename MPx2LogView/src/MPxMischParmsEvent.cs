@@ -34,7 +34,7 @@ namespace MPx2LogView
             for (Int32 n = 0; n < m_parmCnt; n++)
                 m_parmList[n] = (Int16)((data[12 + (2 * n)] << 8) | data[13 + (2 * n)]);
             }
-            catch(Exception ex)
+            catch(Exception)
             {
 
             }

@@ -46,7 +46,7 @@ namespace MPx2LogView
                     m_batteryVoltage = (Int16)((data[24] << 8) | data[25]);
                 }
             }
-            catch(Exception ex)
+            catch(Exception)
             {
 
             }

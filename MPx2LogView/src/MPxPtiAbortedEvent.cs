@@ -21,7 +21,7 @@ namespace MPx2LogView
             {
                 m_typeId = data[8];
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
             m_ptiDataReady = true;

@@ -119,7 +119,7 @@ namespace MPx2LogView
                 m_co2 = (Int16)((data[82] << 8) | data[83]);
                 m_o2 = (Int16)((data[84] << 8) | data[85]);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
             // Set even when decoding failed, so a truncated record still produces a report with

@@ -13,17 +13,11 @@ namespace MPx2LogView
             base(data, "Software Updated")
         {
             // no extra data
-            try
-            { }
-            catch (Exception)
-            { }
         }
 
         public string GetLogText()
         {
-            string res = "";
-            res += "Software Updated";
-            return res;
+            return "Software Updated";
         }
 
 

@@ -119,7 +119,7 @@ namespace MPx2LogView
                 }
                 m_sup_real = (short)(data[50] << 8 | data[51]);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
 
@@ -283,8 +283,7 @@ namespace MPx2LogView
 
         protected override string[] GetEventDataLines()
         {
-            string[] s = { GetLogText() };
-            return s;
+            return new string[] { GetLogText() };
         }
 
 

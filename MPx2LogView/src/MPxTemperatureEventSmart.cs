@@ -380,7 +380,7 @@ namespace MPx2LogView
                     m_power_real = 0xffff;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
 
@@ -564,10 +564,7 @@ namespace MPx2LogView
         private string DecimalToText(short val)
         {
             var ci = new System.Globalization.CultureInfo("en-us");
-            var s = string.Empty;
-
-            s = val.ToString("F0", ci);
-            return s;
+            return val.ToString("F0", ci);
         }
 
         /// <summary>
@@ -576,10 +573,7 @@ namespace MPx2LogView
         private string I10ToText(uint val)
         {
             var ci = new System.Globalization.CultureInfo("en-us");
-            var s = string.Empty;
-
-            s = (System.Convert.ToDouble(val) / 10).ToString("F1", ci);
-            return s;
+            return (System.Convert.ToDouble(val) / 10).ToString("F1", ci);
         }
 
 
@@ -680,8 +674,7 @@ namespace MPx2LogView
 
         protected override string[] GetEventDataLines()
         {
-            string[] s = { GetLogText() };
-            return s;
+            return new string[] { GetLogText() };
         }
 
 

@@ -111,7 +111,7 @@ namespace MPx2LogView
                 /* Event log */
                 m_firstLogIndex = (uint)data[117] << 24 | (uint)data[118] << 16 | (uint)data[119] << 8 | (uint)data[120];
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }

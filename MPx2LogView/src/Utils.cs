@@ -156,7 +156,7 @@ namespace MPx2LogView
         {
             if (secSince2000 == 0)
                 return new DateTime(2000, 1, 1);
-            int year = 2008, month = 12, day = 3, hour = 12, min = 3, sec = 34;
+            int year, month, day, hour, min, sec;
             UInt64 days, year4, temp, time;
 
             // get date without time

@@ -18,10 +18,9 @@ namespace SGPlus2LogView
 
         public string GetMessage()
         {
-            string message = string.Empty;
             // The sum is integer arithmetic, so ID 255 prints A356 instead of wrapping within a
             // byte.
-            message = "Alarm A" + (m_alarmID + 101).ToString() + " ";
+            string message = "Alarm A" + (m_alarmID + 101).ToString() + " ";
             // Only the two acknowledge sources print "Ack"; every other event source counts as the
             // alarm being set.
             message += (m_eventSource == SGPlusEventSource.AUTO_ACK || m_eventSource == SGPlusEventSource.KEY_ACK) ? "Ack" : "Set";
