@@ -182,7 +182,7 @@ namespace Ctr4Lv
                                                     frm.TextualOnly, frm.Prefix0, frm.SelectedNoOfDecimals);
                     // WriteOutputFile returns 0 on success, and this marks text-only output as a
                     // separate success code.
-                    if ((frm.TextualOnly) && (res == PARSED_SUCCESSFULLY)) res = CREATED_SUCCESSFULLY_TEXTONLY;
+                    if ((frm.TextualOnly) && (res == CREATED_SUCCESSFULLY)) res = CREATED_SUCCESSFULLY_TEXTONLY;
                     Cursor.Current = saveCursor;
                 }
                 else
@@ -217,7 +217,7 @@ namespace Ctr4Lv
         private int ParseInputFile(string inputfile, bool usdaOnly, ref byte noOfDecimals)
         {
             //return result -  just to predefine the result - initialize res with no error == complete success
-            var res = 0x00000000;
+            var res = PARSED_SUCCESSFULLY;
 
             //used for parsing USDA Report only - stays true until a value of a USDA sensor has been read;
             //rows of measurements are not collected while it is true
