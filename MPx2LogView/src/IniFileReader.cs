@@ -82,87 +82,87 @@ namespace MPx2LogView
                 // off.
                 GetPrivateProfileString("MPX2LV", "dbgShowSpotTemp", Boolean.FalseString, buffer, 255, m_fileName);
                 // Only the exact text "1" switches an option on; "true" or "yes" leave it off.
-                ini.showSpotTemp = buffer.ToString() == "1" ? true : false;
+                ini.showSpotTemp = buffer.ToString() == "1";
 
                 GetPrivateProfileString("MPX2LV", "dbgShowDida", Boolean.FalseString, buffer, 255, m_fileName);
-                ini.showDida = buffer.ToString() == "1" ? true : false;
+                ini.showDida = buffer.ToString() == "1";
 
                 GetPrivateProfileString("MPX2LV", "dbgShowTempInEventList", Boolean.FalseString, buffer, 255, m_fileName);
-                ini.eventlogShowTempLines = buffer.ToString() == "1" ? true : false;
+                ini.eventlogShowTempLines = buffer.ToString() == "1";
 
                 GetPrivateProfileString("MPX2LV", "dbgShowWarningsInEventList", Boolean.FalseString, buffer, 255, m_fileName);
-                ini.eventlogShowWarnings = buffer.ToString() == "1" ? true : false;
+                ini.eventlogShowWarnings = buffer.ToString() == "1";
 
                 GetPrivateProfileString("MPX2LV", "dbgShowBatteryStateInEventList", Boolean.FalseString, buffer, 255, m_fileName);
-                ini.eventlogShowBatteryState = buffer.ToString() == "1" ? true : false;
+                ini.eventlogShowBatteryState = buffer.ToString() == "1";
 
                 GetPrivateProfileString("MPX2LV", "dbgShowSeconds", Boolean.FalseString, buffer, 255, m_fileName);
-                ini.eventlogShowSeconds = buffer.ToString() == "1" ? true : false;
+                ini.eventlogShowSeconds = buffer.ToString() == "1";
 
                 GetPrivateProfileString("MPX2LV", "dbgShowTempIn100", Boolean.FalseString, buffer, 255, m_fileName);
-                ini.eventlogShowTempIn100 = buffer.ToString() == "1" ? true : false;
+                ini.eventlogShowTempIn100 = buffer.ToString() == "1";
 
                 GetPrivateProfileString("General Setup", "Cargo temp 2 decimals", Boolean.FalseString, buffer, 255, m_fileName);
-                ini.showTempIn100 = buffer.ToString() == "1" ? true : false;
+                ini.showTempIn100 = buffer.ToString() == "1";
 
                 GetPrivateProfileString("MPX2LV", "dbgShowDefrostInterval", Boolean.FalseString, buffer, 255, m_fileName);
-                ini.eventlogShowDefrostInterval = buffer.ToString() == "1" ? true : false;
+                ini.eventlogShowDefrostInterval = buffer.ToString() == "1";
 
                 GetPrivateProfileString("Eventlog Display", "Show Event Number", Boolean.FalseString, buffer, 255, m_fileName);
                 // These use the opposite test: anything but "0", including a missing key,
                 // turns the option on.
-                ini.eventlogShowEventNumber = (buffer.ToString() != "0" ? true : false);
+                ini.eventlogShowEventNumber = buffer.ToString() != "0";
 
                 GetPrivateProfileString("Eventlog Display", "Show Event Extended Info", Boolean.FalseString, buffer, 255, m_fileName);
-                ini.eventlogShowEventExtendedInfo = (buffer.ToString() != "0" ? true : false);
+                ini.eventlogShowEventExtendedInfo = buffer.ToString() != "0";
 
                 GetPrivateProfileString("Eventlog Display", "Show Event Special Info", Boolean.FalseString, buffer, 255, m_fileName);
-                ini.eventlogShowEventSpecialInfo = (buffer.ToString() != "0" ? true : false);
+                ini.eventlogShowEventSpecialInfo = buffer.ToString() != "0";
 
 
                 GetPrivateProfileString("MPX2LV", "dbgShowRmmStateInEventList", Boolean.FalseString, buffer, 255, m_fileName);
-                ini.eventlogShowRmmState = buffer.ToString() == "1" ? true : false;
+                ini.eventlogShowRmmState = buffer.ToString() == "1";
 
                 GetPrivateProfileString("MPX2LV", "dbgShowAllTempLogColumn", Boolean.FalseString, buffer, 255, m_fileName);
-                ini.eventLogShowAllTempLogColumn = buffer.ToString() == "1" ? true : false;
+                ini.eventLogShowAllTempLogColumn = buffer.ToString() == "1";
 
                 // Some options come from sections other than MPX2LV, so the same file must hold
                 // all three sections.
                 GetPrivateProfileString("Common", "dbgShowFingerPrint", Boolean.FalseString, buffer, 255, m_fileName);
-                ini.showFingerPrint = buffer.ToString() == "1" ? true : false;
+                ini.showFingerPrint = buffer.ToString() == "1";
 
                 GetPrivateProfileString("Common", "dbgShowRealExtraInfo", Boolean.FalseString, buffer, 255, m_fileName);
-                ini.eventlogShowRealExtraInfo = buffer.ToString() == "1" ? true : false;
+                ini.eventlogShowRealExtraInfo = buffer.ToString() == "1";
 
                 GetPrivateProfileString("Common", "dbgShowAllInfo", Boolean.FalseString, buffer, 255, m_fileName);
-                ini.eventlogShowAllInfo = buffer.ToString() == "1" ? true : false;
+                ini.eventlogShowAllInfo = buffer.ToString() == "1";
 
                 GetPrivateProfileString("MPX2LV", "dbgShowDebug", Boolean.FalseString, buffer, 255, m_fileName);
-                ini.eventLogShowDebug = buffer.ToString() == "1" ? true : false;
+                ini.eventLogShowDebug = buffer.ToString() == "1";
 
                 GetPrivateProfileString("MPX2LV", "dbgShowReverse", Boolean.FalseString, buffer, 255, m_fileName);
-                ini.eventLogReverse = buffer.ToString() == "1" ? true : false;
+                ini.eventLogReverse = buffer.ToString() == "1";
 
                 GetPrivateProfileString("MPX2LV", "dbgShowTempOnlyMinutesDivBy15", Boolean.FalseString, buffer, 255, m_fileName);
-                ini.eventLogShowOnlyMinutesDivBy15 = buffer.ToString() == "1" ? true : false;
+                ini.eventLogShowOnlyMinutesDivBy15 = buffer.ToString() == "1";
 
                 GetPrivateProfileString("MPX2LV", "dbgShowTempOnlyMinutesDivBy30", Boolean.FalseString, buffer, 255, m_fileName);
-                ini.eventLogShowOnlyMinutesDivBy30 = buffer.ToString() == "1" ? true : false;
+                ini.eventLogShowOnlyMinutesDivBy30 = buffer.ToString() == "1";
 
                 GetPrivateProfileString("MPX2LV", "dbgShowTempOnlyMinutesDivBy60", Boolean.FalseString, buffer, 255, m_fileName);
-                ini.eventLogShowOnlyMinutesDivBy60 = buffer.ToString() == "1" ? true : false;
+                ini.eventLogShowOnlyMinutesDivBy60 = buffer.ToString() == "1";
                 
                 GetPrivateProfileString("MPX2LV", "dbgShowPower", Boolean.FalseString, buffer, 255, m_fileName);
-                ini.eventLogShowPower = buffer.ToString() == "1" ? true : false;
+                ini.eventLogShowPower = buffer.ToString() == "1";
 
                 GetPrivateProfileString("MPX2LV", "dbgShowExternalPMPower", Boolean.FalseString, buffer, 255, m_fileName);
-                ini.eventLogShowExternalPMPower = buffer.ToString() == "1" ? true : false;
+                ini.eventLogShowExternalPMPower = buffer.ToString() == "1";
 
                 GetPrivateProfileString("MPX2LV", "dbgShowPowerLineValues", Boolean.FalseString, buffer, 255, m_fileName);
-                ini.dbgShowPowerLineValues = buffer.ToString() == "1" ? true : false;
+                ini.dbgShowPowerLineValues = buffer.ToString() == "1";
 
                 GetPrivateProfileString("MPX2LV", "dbgShowRegulationValues", Boolean.FalseString, buffer, 255, m_fileName);
-                ini.dbgShowRegulationValues = buffer.ToString() == "1" ? true : false;
+                ini.dbgShowRegulationValues = buffer.ToString() == "1";
             }
             catch
             { 

@@ -143,7 +143,7 @@ namespace MPx2LogView
          // The runtime state block is written only when the extended header marks it valid. Its
          // indices 0-6 are in a different order from Runtime above: the condenser comes first and
          // the compressor is at index 4.
-         if (header.Extended.RuntimeStateValid == true)
+         if (header.Extended.RuntimeStateValid)
          {
             sb.AppendLine(prefix + ",\"\",\"Runtime State:\"");
             // The invariant date format info keeps the start date independent of the machine's

@@ -46,11 +46,11 @@ namespace MPx2LogView
                     // displayed.
                     case MPxConfigValueSource.O2_ON:
                         // Any nonzero value counts as on.
-                        RunningSetPoint.O2On = m_newValue == 0 ? false : true;
+                        RunningSetPoint.O2On = m_newValue != 0;
                         break;
 
                     case MPxConfigValueSource.HUMIDITY_CONTROL:
-                        RunningSetPoint.RhOn = m_newValue == 0 ? false : true;
+                        RunningSetPoint.RhOn = m_newValue != 0;
                         break;
                     case MPxConfigValueSource.CO2_MAX:
                         // Scaled by 10 for storage; a new value of 21 is stored as 210. The cast

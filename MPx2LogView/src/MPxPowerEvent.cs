@@ -76,7 +76,7 @@ namespace MPx2LogView
             // Zero or error-coded voltage and frequency are left out. The values are stored in
             // tenths but shown with no decimals.
             if (m_voltage != 0 && m_frequency != 0 &&
-                Utils.SensorValueValid(m_voltage) == true && Utils.SensorValueValid(m_frequency) == true)
+                Utils.SensorValueValid(m_voltage) && Utils.SensorValueValid(m_frequency))
             {
                 buffer += " (";
                 buffer += Utils.FP10ToText(m_voltage, 0) + "V ";
@@ -85,7 +85,7 @@ namespace MPx2LogView
             }
             // The start-up reason only applies to startup, running and reset states, so shutdown
             // (0) and standby (2) skip it.
-            if (ini.eventLogShowDebug == true)
+            if (ini.eventLogShowDebug)
             {
                 if (m_state != 0 && m_state != 2)
                 {
@@ -106,9 +106,9 @@ namespace MPx2LogView
                     }
                 }
             }
-            if (ini.eventlogShowEventExtendedInfo == true )
+            if (ini.eventlogShowEventExtendedInfo)
             {
-                if ( Utils.SensorValueValid(m_batteryVoltage) == true )
+                if (Utils.SensorValueValid(m_batteryVoltage))
                 {
                     buffer += " | BAT: " ;
                     // The battery voltage is stored in hundredths, e.g. 1250 gives "12.50" or

@@ -267,7 +267,7 @@ namespace MPx2LogView
         {
             get
             {
-                return m_waterCooled != 0 ? true : false;
+                return m_waterCooled != 0;
             }
         }
 

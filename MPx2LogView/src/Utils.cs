@@ -50,7 +50,7 @@ namespace MPx2LogView
                 displayFormat = "F0";
             if (div == 100)
             {
-                if (ini.eventlogShowTempIn100 == true)
+                if (ini.eventlogShowTempIn100)
                     displayFormat = "F2";
                 else
                     displayFormat = "F1";
@@ -184,7 +184,7 @@ namespace MPx2LogView
             // get month
             for (month = 1; month <= 12; month++)
             {
-                if (month == 2 && isleap(year) == true)
+                if (month == 2 && isleap(year))
                     temp = 29;
                 else
                     temp = daytab(month);
