@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using MPx2LogView;
 
 namespace MPx2LogView
 {
