@@ -94,8 +94,7 @@ namespace MPx2LogView
            str += string.Format("   {0}[C] Final temperature setpoint\n", Utils.SensorToText(m_ctFinalSetPC100, 100));
 
            // The period is in seconds, so 93600 shows as 1.02:00:00.
-           var ts = TimeSpan.FromSeconds(m_ctPeriod);
-           str += string.Format("   Period {0} [dy.h:m:s]", ts.ToString());
+           str += string.Format("   Period {0} [dy.h:m:s]", TimeSpan.FromSeconds(m_ctPeriod).ToString());
           break;
         case MPxCTEventType.eEventCTState_APPROACHING:
           // The single-line states carry no newline, so the split returns exactly one line.
@@ -116,16 +115,14 @@ namespace MPx2LogView
           // The resulting period comes from the logged start and end times, not from m_ctPeriod.
           // For example, start 1000 and end 87400 show as 1.00:00:00.
           deltaSec = m_ctPeriodeEndSec - m_ctPeriodeStartSec;
-          var ts2 = TimeSpan.FromSeconds(deltaSec);
-          str +=  string.Format("   Resulting period {0} [dy.h:m:s]", ts2.ToString());
+          str +=  string.Format("   Resulting period {0} [dy.h:m:s]", TimeSpan.FromSeconds(deltaSec).ToString());
           break;
         case MPxCTEventType.eEventCTState_FINAL_SETPOINT: 
           str = "CT Final setpoint reached\n";
           str += string.Format("   {0}[C] Temperature setpoint\n", Utils.SensorToText(m_ctSetPC100, 100));
           str += string.Format("   {0}[C] Usda max temperature\n", Utils.SensorToText(m_ctUsdaMax100, 100));
           str += string.Format("   {0}[C] Final temperature setpoint\n", Utils.SensorToText(m_ctFinalSetPC100, 100));
-          var ts3 = TimeSpan.FromSeconds(m_ctPeriod);
-          str += string.Format("   Period {0} [dy.h:m:s]\n", ts3.ToString());
+          str += string.Format("   Period {0} [dy.h:m:s]\n", TimeSpan.FromSeconds(m_ctPeriod).ToString());
 
           str += string.Format("   {0} Pulldown begin\n", Utils.ToDateTime(m_ctPullDownBeginSec).ToString(Settings.stdDateTimeFormat, DateTimeFormatInfo.InvariantInfo));
           str += string.Format("   {0} Period start\n", Utils.ToDateTime(m_ctPeriodeStartSec).ToString(Settings.stdDateTimeFormat, DateTimeFormatInfo.InvariantInfo));
@@ -135,8 +132,7 @@ namespace MPx2LogView
           // This is the same derivation as for PERIOD_PASSED, so a change to one should be made to
           // both.
           deltaSec = m_ctPeriodeEndSec - m_ctPeriodeStartSec;
-          var ts4 = TimeSpan.FromSeconds(deltaSec);
-          str += string.Format("   Resulting period : {0} [dy.h:m:s]", ts4.ToString());
+          str += string.Format("   Resulting period : {0} [dy.h:m:s]", TimeSpan.FromSeconds(deltaSec).ToString());
           break;
         case MPxCTEventType.eEventCTState_DONE: 
           str = "CT Done";

@@ -40,9 +40,7 @@ namespace MPx2LogView
         /// </summary>
         public  string GetLogText()
         {
-            string res = "";
-            res += string.Format("{0} changed from {1} to {2}", ConfigItemToTxt(), m_oldValue, m_newValue);
-            return res;
+            return string.Format("{0} changed from {1} to {2}", ConfigItemToTxt(), m_oldValue, m_newValue);
         }
 
         private string ConfigItemToTxt()
